@@ -109,6 +109,7 @@ namespace Pritara.SwapWin.Shell
 
         private static void Log(object content, string category)
         {
+            Debug.WriteLine(content, category);
         }
     }
 }
